@@ -72,49 +72,57 @@ namespace Termodinamica1eraLey
 			System.Text.StringBuilder sb= new System.Text.StringBuilder();
 
 			#region Armar Variables
-			if(this.txtPressure.Text.Trim() != "")
+			try
 			{
-				p = float.Parse(this.txtPressure.Text);
+				if(this.txtPressure.Text.Trim() != "")
+				{
+					p = float.Parse(this.txtPressure.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtTemperature.Text.Trim() != "")
+				{
+					t = float.Parse(this.txtTemperature.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtQ.Text.Trim() != "")
+				{
+					q = float.Parse(this.txtQ.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtW.Text.Trim() != "")
+				{
+					w = float.Parse(this.txtW.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtM.Text.Trim() != "")
+				{
+					m = float.Parse(this.txtM.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtH2.Text.Trim() != "")
+				{
+					h2 = float.Parse(this.txtH2.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtH1.Text.Trim() != "")
+				{
+					h1 = float.Parse(this.txtH1.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtV2.Text.Trim() != "")
+				{
+					v2 = float.Parse(this.txtV2.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtV1.Text.Trim() != "")
+				{
+					v1 = float.Parse(this.txtV1.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtZ2.Text.Trim() != "")
+				{
+					z2 = float.Parse(this.txtZ2.Text, System.Globalization.NumberStyles.Float);
+				}
+				if(this.txtZ1.Text.Trim() != "")
+				{
+					z1 = float.Parse(this.txtZ1.Text, System.Globalization.NumberStyles.Float);
+				}
 			}
-			if(this.txtTemperature.Text.Trim() != "")
+			catch(System.Exception)
 			{
-				t = float.Parse(this.txtTemperature.Text);
-			}
-			if(this.txtQ.Text.Trim() != "")
-			{
-				q = float.Parse(this.txtQ.Text);
-			}
-			if(this.txtW.Text.Trim() != "")
-			{
-				w = float.Parse(this.txtW.Text);
-			}
-			if(this.txtM.Text.Trim() != "")
-			{
-				m = float.Parse(this.txtM.Text);
-			}
-			if(this.txtH2.Text.Trim() != "")
-			{
-				h2 = float.Parse(this.txtH2.Text);
-			}
-			if(this.txtH1.Text.Trim() != "")
-			{
-				h1 = float.Parse(this.txtH1.Text);
-			}
-			if(this.txtV2.Text.Trim() != "")
-			{
-				v2 = float.Parse(this.txtV2.Text);
-			}
-			if(this.txtV1.Text.Trim() != "")
-			{
-				v1 = float.Parse(this.txtV1.Text);
-			}
-			if(this.txtZ2.Text.Trim() != "")
-			{
-				z2 = float.Parse(this.txtZ2.Text);
-			}
-			if(this.txtZ1.Text.Trim() != "")
-			{
-				z1 = float.Parse(this.txtZ1.Text);
+				this.txtSolution.Text = "Los valores ingresados deben ser numéricos";
+				return;
 			}
 			#endregion
 
@@ -150,6 +158,8 @@ namespace Termodinamica1eraLey
 				else if((p < float.Parse(this.ws.ObtenerMinimaPresion())) || (p > float.Parse(this.ws.ObtenerMaximaPresion())))
 				{
 					sb.Append("Presión fuera de los límites...");
+					this.txtSolution.Text = sb.ToString();
+					return;
 				}
 				else
 				{
@@ -375,8 +385,8 @@ namespace Termodinamica1eraLey
 		}
 
 		/// <summary>
-		/// The service proxy is released only on back navigation, after which the activity
-		/// finishes.
+		/// The service proxy is released on back navigation, after which the activity
+		/// finishes, and when the activity is destroyed in any other way.
 		/// </summary>
 		public override void OnBackPressed()
 		{
@@ -386,6 +396,16 @@ namespace Termodinamica1eraLey
 			}
 
 			base.OnBackPressed();
+		}
+
+		protected override void OnDestroy()
+		{
+			if(this.ws != null)
+			{
+				this.ws.Dispose();
+			}
+
+			base.OnDestroy();
 		}
 	}
 }

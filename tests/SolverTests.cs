@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -76,12 +77,18 @@ namespace Termodinamica1eraLey.Tests
 			Assert.Contains("txtH1: \n", Screen.Last(output));
 		}
 
-		[Fact]
-		public void PressureBeyondTheTableIsReportedAndTheAppGoesOn()
+		// Such input is reported, no table is read, and the app goes on. A comma stands for the culture's
+		// thousands separator, here a wrong decimal separator.
+		[Theory]
+		[InlineData("txtPressure 20000", "fuera de los l")]
+		[InlineData("txtPressure abc", "deben ser num")]
+		[InlineData("txtPressure 1,5", "deben ser num")]
+		public void PressureBeyondTheTableOrNonNumericInputIsReportedAndTheAppGoesOn(string field, string message)
 		{
-			string output = Screen.Run("btnEnter", "txtPressure 20000", "txtTemperature 100", "txtM 1", "btnSolve", "back");
+			string output = Screen.Run("btnEnter", field.Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator), "txtTemperature 100", "txtM 1", "btnSolve", "back");
 
-			Assert.Contains("fuera de los l", output);
+			Assert.Contains(message, output);
+			Assert.DoesNotContain("ES LIQUIDO COMPRIMIDO", output);
 			Assert.Contains("btnEnter: Entrar", Screen.Last(output));
 		}
 	}

@@ -135,10 +135,15 @@ namespace Android.App
 			((Activity)Activator.CreateInstance(intent.Type)).Start();
 		}
 
+		protected virtual void OnDestroy()
+		{
+		}
+
 		// Finishes this activity and shows the one below; with none left, the app ends.
 		public virtual void OnBackPressed()
 		{
 			Stack.Remove(this);
+			OnDestroy();
 			if (Stack.Count == 0)
 			{
 				Environment.Exit(0);
