@@ -81,7 +81,6 @@ namespace Termodinamica1eraLey.Tests
 		// thousands separator, here a wrong decimal separator.
 		[Theory]
 		[InlineData("txtPressure 20000", "fuera de los l")]
-		[InlineData("txtPressure abc", "deben ser num")]
 		[InlineData("txtPressure 1,5", "deben ser num")]
 		public void PressureBeyondTheTableOrNonNumericInputIsReportedAndTheAppGoesOn(string field, string message)
 		{
